@@ -26,7 +26,7 @@ namespace BririRel
 			int transNum = 0;
 			// While this is false, between a start and its end call, think-time lines are removed.
 			// It is true before the first start.
-			bool inTrans = true;
+			bool outOfTrans = true;
 			ArrayList tnames = new ArrayList();
 			Regex regEx = new Regex(@"_transaction\(""(?<tname>.*?)""");
 
@@ -74,7 +74,7 @@ namespace BririRel
 					IDocumentLine line = textEditor.Document.GetLine(lineNumber);
 				
 					// clean out lines containing lr_think_time
-					if ((line.Text.Contains("lr_think_time")) && !inTrans) {
+					if ((line.Text.Contains("lr_think_time")) && !outOfTrans) {
 						// The length adds lineDelta so the line break goes too, two characters
 						// when the document uses "\r\n".
 						textEditor.Document.Remove(line.Offset, line.EndOffset - line.Offset + lineDelta);
@@ -85,9 +85,9 @@ namespace BririRel
 					
 					// check if in transaction
 					if (line.Text.Contains("lr_start_transaction"))
-						inTrans = false;
+						outOfTrans = false;
 					if (line.Text.Contains("lr_end_transaction")) 
-						inTrans = true;
+						outOfTrans = true;
 				} //end for loop for removing lines
 			
 				// loop through lines again, this time numbering the transaction names
